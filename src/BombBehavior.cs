@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class BombBehavior : MonoBehaviour
+{
+    public GameObject explosionPref;
+    public GameObject world;
+
+    private GameObject explosionInst;
+
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+
+        if (other.gameObject.tag != "Helicopter" 
+            && other.gameObject.tag != "Bomb" 
+            && other.gameObject.tag != "Explosion" 
+            && other.gameObject.tag != "EnemySpawner"
+            && other.gameObject.tag != "Land"
+            )
+        {
+            explosionInst = Instantiate(explosionPref, this.gameObject.transform.position, Quaternion.identity, world.transform);
+            explosionInst.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+            Destroy(this.gameObject);
+        }
+    }
+}

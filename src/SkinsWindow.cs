@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class SkinsWindow : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    
+    void Update()
+    {
+        
+    }
+}
