@@ -74,6 +74,11 @@ public class Buttons : MonoBehaviour
         EnemyBase.showNewSkinWindowSwitcher = false;
         SceneManager.LoadScene(1);
     }
+    public void OpenNextLevel()
+    {
+        PlayerPrefs.SetInt("Level", PlayerPrefs.GetInt("Level") + 1);
+        SceneManager.LoadScene(1);
+    }
     public void OpenPrivacyPolicy()
     {
         Application.OpenURL("https://privacy.example/policy");

@@ -113,7 +113,7 @@ public class Helicopter : MonoBehaviour
 
             if(PlayerPrefs.GetInt("BombSize_Level") > 0)
             {
-                PlayerPrefs.SetFloat("BombSize", startBombSize + (PlayerPrefs.GetInt("BombSize_Level") / 30f));
+                PlayerPrefs.SetFloat("BombSize", startBombSize + (PlayerPrefs.GetInt("BombSize_Level") / 20f));
                 if(PlayerPrefs.GetInt("BombSize_Level") < 10)
                 {
                     PlayerPrefs.SetFloat("JumpSpeed", jumpSpeed + (PlayerPrefs.GetInt("BombSize_Level") / 20f));
