@@ -342,7 +342,7 @@ namespace UnityEngine
                 {
                     if (f.Name == "parentTransform" || f.Name == "children" || f.IsInitOnly) continue;
                     if (script && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    if (f.IsNotSerialized) continue;
+                    if (f.GetCustomAttribute<NonSerializedAttribute>() != null) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
             }
