@@ -9,7 +9,7 @@ public class PurchaseHandler : MonoBehaviour
 
     private void PurchaseManager_OnPurchaseSubscription(UnityEngine.Purchasing.PurchaseEventArgs args)
     {
-        if (PlayerPrefs.GetInt("Vip") == 0 || (!PlayerPrefs.HasKey("VIP")))
+        if (PlayerPrefs.GetInt("Vip") == 0 || (!PlayerPrefs.HasKey("Vip")))
         {
             PlayerPrefs.SetInt("Vip", 1);
         }

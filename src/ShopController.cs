@@ -387,7 +387,7 @@ public class UpgradeOfflineRewards : MonoBehaviour
  {
      void Start()
      {
-         if (PlayerPrefs.GetInt("VIP") == 1)
+         if (PlayerPrefs.GetInt("Vip") == 1)
          {
              this.gameObject.SetActive(false);
          }

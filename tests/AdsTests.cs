@@ -61,12 +61,14 @@ public class AdsTests
     }
 
     /// <summary>Plays, quits, sets the saved quit time back by away, and starts again.</summary>
-    static string AwayFor(TimeSpan away, int seed = 3)
+    public static string AwayFor(TimeSpan away, int seed = 3, Action before = null)
     {
         string prefs = Path.GetTempFileName();
         Play.Start(seed, prefsFile: prefs);
         PlayerPrefs.SetInt("TutorialSteps", 2);
-        Play.Do("wait 0.1", "quit");
+        Play.Do("wait 0.1");
+        before?.Invoke();
+        Play.Do("quit");
         string[] lines = File.ReadAllLines(prefs);
         for (int i = 0; i < lines.Length; i++)
             if (lines[i].StartsWith("string\tQuitTime\t"))
