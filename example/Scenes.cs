@@ -137,7 +137,7 @@ public static class Scenes
         GameObject panel = Ui("SkinsPanel", skinsWindow.transform, 0, 0);
         skins.panel = (RectTransform)panel.transform;
         skins.center = (RectTransform)Ui("SkinsCenter", skinsWindow.transform, 0, 0).transform;
-        int[] basesToDestroy = { 0, 1, 3, 6, 0 };
+        int[] basesToDestroy = { 0, 1, 2, 4, 0 };
         skins.buttons = new GameObject[skinSprites.Length];
         for (int i = 0; i < skinSprites.Length; i++)
         {
@@ -460,7 +460,7 @@ public static class Scenes
         Go("ShopArea", null, 0, -3, typeof(BoxCollider), typeof(ShopScroll)).GetComponent<ShopScroll>().cubes = cubes;
         GameObject shopHelicopter = Go("ShopHelicopter", null, 0, 100, typeof(SpriteRenderer));
         shopHelicopter.GetComponent<SpriteRenderer>().sprite = sprites[0];
-        Transform canvas = Ui("Canvas", null, 960, 540).transform;
+        Transform canvas = Ui("Canvas", null, 0, 0).transform;
         SkinPicker picker = Box("Picker", null, 0, 0, 1f, 1f, "Untagged", typeof(SkinPicker)).GetComponent<SkinPicker>();
         picker.helicopter = shopHelicopter;
         picker.pickButton = Inactive(Btn("PickCubeButton", canvas, 0, -300));

@@ -15,6 +15,12 @@ public class GlobalMapWindow : MonoBehaviour
 
     }
 
+    // Update does not run once the map is closed, so closing runs it one last time.
+    void OnDisable()
+    {
+        Update();
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -71,4 +71,13 @@ public class VipTests
         Assert.Contains("Text OfflineRewards: $200", Play.Do("show"));
         File.Delete(prefs);
     }
+
+    [Fact]
+    public void VipSkinIsPickable()
+    {
+        Play.Level(3);
+        Subscribe();
+        Revisit();
+        Assert.Contains("Button PickButton", Play.Do("click SkinsButton", "drag SkinsStrip -1200", "wait 1", "show"));
+    }
 }
