@@ -42,7 +42,21 @@ public static class Host
         string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return true;
         string arg = words.Length > 1 ? words[1].Trim() : "";
-        switch (words[0])
+        try
+        {
+            return Run(words[0], arg);
+        }
+        catch (Exception e)
+        {
+            // As in Unity, a script's exception is written and the game goes on.
+            Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message);
+            return true;
+        }
+    }
+
+    static bool Run(string command, string arg)
+    {
+        switch (command)
         {
             case "wait": Engine.RunFrames(float.Parse(arg, CultureInfo.InvariantCulture)); break;
             case "tap": Pointer(arg, 0f); break;
@@ -68,7 +82,7 @@ public static class Host
                 Engine.Broadcast("OnApplicationQuit");
                 PlayerPrefs.Save();
                 return false;
-            default: Console.WriteLine("Unknown command: " + words[0]); break;
+            default: Console.WriteLine("Unknown command: " + command); break;
         }
         return true;
     }

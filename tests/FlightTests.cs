@@ -191,7 +191,7 @@ public class FlightTests
         Assert.Null(Play.Find("TankHPBar"));
         Probe.Hit(bomb, "Enemy");
         Assert.NotNull(Play.Find("Explosion(Clone)"));
-        Probe.Hit(heli, "Enemy");
+        Probe.Hit(heli, "Missile");
         Assert.True(GameArrangement.gameOver);
     }
 

@@ -94,14 +94,16 @@ public class SkinTests
     public void CubesShopDragsEaseBackAndThePickerShowsEachCube()
     {
         Play.Start(example: "shop");
+        PlayerPrefs.SetInt("BasesDestroyed", 1);
         Assert.Contains("Button PickedCubeButton", Play.Do("wait 0.02", "show"));
         Play.Do("drag ShopArea -864");
         GameObject cubes = Play.Find("Cubes");
         Assert.Equal(-8f, cubes.transform.position.x, 1);
         Assert.Equal(2f, Play.Find("Cube1").transform.localScale.x);
         Assert.Equal(1.5f, Play.Find("Cube0").transform.localScale.x);
-        Assert.Contains("Button UnlockCubeButton", Play.Do("show"));
-        Play.Do("drag ShopArea 1300", "wait 1");
+        Assert.Contains("Button PickCubeButton", Play.Do("show"));
+        Assert.Contains("Button UnlockCubeButton", Play.Do("drag ShopArea -864", "show"));
+        Play.Do("drag ShopArea 3000", "wait 1");
         Assert.Equal(0f, cubes.transform.position.x, 1);
         Play.Do("drag ShopStripArea 540");
         Transform strip = Play.Find("ShopStrip").transform;
