@@ -48,8 +48,7 @@ public static class Host
         }
         catch (Exception e)
         {
-            // As in Unity, a script's exception is written and the game goes on.
-            Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message);
+            Engine.Report(e);
             return true;
         }
     }
@@ -65,9 +64,10 @@ public static class Host
                 Pointer(arg.Substring(0, split), float.Parse(arg.Substring(split + 1), CultureInfo.InvariantCulture));
                 break;
             case "click":
-                Button button = Target(arg)?.GetComponent<Button>();
-                if (button != null) button.onClick.Invoke();
-                else if (Target(arg) != null) Console.WriteLine(arg + " is not a button");
+                GameObject clicked = Target(arg);
+                if (clicked == null) break;
+                if (clicked.GetComponent<Button>() != null) clicked.GetComponent<Button>().onClick.Invoke();
+                else Console.WriteLine(arg + " is not a button");
                 break;
             case "gui":
                 Engine.pressedGui = arg;

@@ -97,7 +97,8 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Report(e.InnerException); }
         }
 
-        static void Report(Exception e)
+        /// <summary>Writes an exception as Unity's console would, and the game goes on.</summary>
+        public static void Report(Exception e)
         {
             Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim());
         }
@@ -219,7 +220,6 @@ namespace UnityEngine
             {
                 int index = toLoad.Value;
                 toLoad = null;
-                foreach (int loaded in loadedScenes.ToList()) Unload(loaded);
                 LoadNow(index);
             }
             objects.RemoveAll(g => g.destroyed);
