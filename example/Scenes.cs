@@ -443,12 +443,12 @@ public static class Scenes
         SetField(Go("Example", null, 0, 0, sceneType).GetComponent(sceneType), "scrollView", scrollView.GetComponent(scrollViewType));
     }
 
-    /// <summary>The cubes shop: a world strip of skin cubes dragged past a picker, and a UI strip.</summary>
+    /// <summary>The cubes shop: a world row of skin cubes at y 2 dragged past a picker, and a UI strip.</summary>
     static void CubesShop()
     {
         Camera();
         Sprite[] sprites = { new Sprite("cube_default"), new Sprite("cube_red"), new Sprite("cube_camo"), new Sprite("cube_gold"), new Sprite("cube_vip") };
-        GameObject cubes = Go("Cubes", null, 0, 0);
+        GameObject cubes = Go("Cubes", null, 0, 2);
         int[] basesToDestroy = { 0, 1, 3, 6, 10 };
         for (int i = 0; i < sprites.Length; i++)
         {
@@ -460,8 +460,8 @@ public static class Scenes
         Go("ShopArea", null, 0, -3, typeof(BoxCollider), typeof(ShopScroll)).GetComponent<ShopScroll>().cubes = cubes;
         GameObject shopHelicopter = Go("ShopHelicopter", null, 0, 100, typeof(SpriteRenderer));
         shopHelicopter.GetComponent<SpriteRenderer>().sprite = sprites[0];
-        Transform canvas = Ui("Canvas", null, 0, 0).transform;
-        SkinPicker picker = Box("Picker", null, 0, 0, 1f, 1f, "Untagged", typeof(SkinPicker)).GetComponent<SkinPicker>();
+        Transform canvas = Ui("Canvas", null, 960, 540).transform;
+        SkinPicker picker = Box("Picker", null, 0, 2, 1f, 1f, "Untagged", typeof(SkinPicker)).GetComponent<SkinPicker>();
         picker.helicopter = shopHelicopter;
         picker.pickButton = Inactive(Btn("PickCubeButton", canvas, 0, -300));
         picker.pickedButton = Inactive(Btn("PickedCubeButton", canvas, 0, -300));

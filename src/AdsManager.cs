@@ -141,7 +141,7 @@ public class AdsManager : MonoBehaviour
 
     void OnDestroy()
     {
-        if (interstitial != null && interstitial.IsLoaded()) interstitial.Destroy();
+        if (interstitial != null) interstitial.Destroy();
         // The rewarded instance is shared, so the handler must be removed, or it fires on a
         // destroyed object.
         rewardedVideo.OnAdRewarded -= HandleRewardedVideoReward;

@@ -48,7 +48,7 @@ public class EnemyBase : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.tag == "Bomb" || other.gameObject.tag == "Helicopter" || other.gameObject.tag == "Explosion")
+        if ((other.gameObject.tag == "Bomb" || other.gameObject.tag == "Helicopter" || other.gameObject.tag == "Explosion") && curBaseHP > 0)
         {
             bombDamage = PlayerPrefs.GetFloat("BombSize");
             PlayerPrefs.SetInt("IsBaseDamaged_" + this.gameObject.name, 1);

@@ -75,7 +75,7 @@ public class EnemyBehavior : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.tag == "Bomb" || other.gameObject.tag == "Helicopter" || other.gameObject.tag == "Explosion")
+        if ((other.gameObject.tag == "Bomb" || other.gameObject.tag == "Helicopter" || other.gameObject.tag == "Explosion") && curHP > 0)
         {
             // Damage per hit equals the stored bomb size, so a BombSize of 2 against a startHP of
             // 10 kills in five hits.

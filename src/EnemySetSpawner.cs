@@ -120,12 +120,12 @@ public class EnemySetSpawner : MonoBehaviour
         if (other.gameObject.tag == "EnemySpawner")
         {
             // Repeats a reroll until the set differs from the previous one; a single-entry list
-            // would never exit.
+            // repeats its one set.
             do
             {
                 spawnRandom = Random.Range(0, curSetsList.Length);
             }
-            while (doubleSpawnCheck == spawnRandom);
+            while (doubleSpawnCheck == spawnRandom && curSetsList.Length > 1);
 
             doubleSpawnCheck = spawnRandom;
 
@@ -160,7 +160,7 @@ public class EnemySetSpawner : MonoBehaviour
 
             spawnTrigger.transform.localPosition = new Vector3(triggerPosX, 0, 0);
 
-            if (bases[setsPackID].gameObject != null)
+            if (setsPackID < bases.Length && bases[setsPackID].gameObject != null)
             {
                 // A set that lands within 5 units of the current base is dropped so it does not
                 // overlap the base.

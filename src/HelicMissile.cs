@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Gives an enemy a hidden missile that is released, with a 30% chance, once the helicopter is
-/// within 30 units.
+/// within 30 units, and then with a 20% chance each second.
 /// </summary>
 public class HelicMissile : MonoBehaviour
 {
@@ -40,7 +40,8 @@ public class HelicMissile : MonoBehaviour
     {
         if (helicopter.gameObject != null)
         {
-            // Roll happens only once; missilesStarted stops later rerolls.
+            // This roll happens only once; missilesStarted stops later rerolls, and ThrowMissile
+            // rolls on from then.
             if (parent.transform.position.x - helicopter.transform.position.x <= 30f && !missilesStarted)
             {
                 randomMissile = Random.Range(0f, 10f);
@@ -57,12 +58,14 @@ public class HelicMissile : MonoBehaviour
                 }
 
                 missilesStarted = true;
+
+                StartCoroutine(ThrowMissile());
             }
         }
     }
 
     /// <summary>
-    /// Never started in this class; each second it would give a 20% launch chance.
+    /// Started once the helicopter is in range; each second it gives a 20% launch chance.
     /// </summary>
     IEnumerator ThrowMissile()
     {

@@ -132,8 +132,8 @@ public class Helicopter : MonoBehaviour
     }
 
     private void OnTriggerEnter2D(Collider2D other) {
-        // Any tag outside this list counts as a hit and ends the flight.
-        if (other.gameObject.tag != "Bomb" && other.gameObject.tag != "Destroyer" && other.gameObject.tag != "Explosion" && other.gameObject.tag != "EnemySpawner" && other.gameObject.tag != "Fog"  && other.gameObject.tag != "Land") 
+        // Any tag outside this list counts as a hit and ends the flight, once.
+        if (other.gameObject.tag != "Bomb" && other.gameObject.tag != "Destroyer" && other.gameObject.tag != "Explosion" && other.gameObject.tag != "EnemySpawner" && other.gameObject.tag != "Fog"  && other.gameObject.tag != "Land" && !GameArrangement.gameOver) 
         {
             explosionInst = Instantiate(explosionPref, gameObject.transform.position, Quaternion.identity, world.transform);
             // Explosion is scaled by the craft's own scale on each axis.

@@ -10,8 +10,9 @@ public class MissileBehavior : MonoBehaviour
     {
         if(other.gameObject.tag == "Bomb" || other.gameObject.tag == "Helicopter" || other.gameObject.tag == "Explosion")
         {
-            // Explosion is made a child of the missile and scaled by the missile's scale.
-            explosionInst = Instantiate(explosionPref, gameObject.transform.position, Quaternion.identity, gameObject.transform);
+            // Explosion is made a child of the missile's parent, so it outlives the missile, and
+            // scaled by the missile's scale.
+            explosionInst = Instantiate(explosionPref, gameObject.transform.position, Quaternion.identity, gameObject.transform.parent);
             explosionInst.transform.localScale = new Vector3(explosionInst.transform.localScale.x * gameObject.transform.localScale.x, explosionInst.transform.localScale.y * gameObject.transform.localScale.y, explosionInst.transform.localScale.z * gameObject.transform.localScale.z);
             Destroy(gameObject);
         }

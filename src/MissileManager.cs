@@ -66,6 +66,7 @@ public class MissileManager : MonoBehaviour
                 }
 
                 missilesStarted = true;
+                StartCoroutine(MissileCooldown());
             }
         }
     }

@@ -42,8 +42,9 @@ public class ScrollShop : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoi
         Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
         Vector3 position = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
         position.y = _lockedYPos;
-        // Only x and z of the dragged position are used; local y is pinned to 0, so the strip
-        // scrolls horizontally.
+        // The world position is taken into the parent's space; only its x and z are used and local
+        // y is pinned to 0, so the strip scrolls horizontally.
+        position = skins.transform.parent.InverseTransformPoint(position);
         skins.transform.localPosition = new Vector3(position.x, 0, position.z);
     }
 

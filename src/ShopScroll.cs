@@ -43,7 +43,8 @@ public class ShopScroll : MonoBehaviour
 
     private void OnMouseDown()
     {
-        _lockedYPos = screenPoint.y;
+        screenPoint = Camera.main.WorldToScreenPoint(cubes.transform.position);
+        _lockedYPos = cubes.transform.position.y;
         offset = cubes.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z));
         Cursor.visible = false;
     }

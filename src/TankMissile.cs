@@ -37,6 +37,7 @@ public class TankMissile : MonoBehaviour
                 }
 
                 missilesStarted = true;
+                StartCoroutine(ThrowMissile());
             }
         }
     }

@@ -86,6 +86,25 @@ public class FlightTests
     }
 
     [Fact]
+    public void SpawnTriggersGoOnWithEveryBaseDownAndAOneSetPack()
+    {
+        Play.Start();
+        PlayerPrefs.SetInt("TutorialSteps", 2);
+        for (int i = 1; i <= 3; i++)
+        {
+            PlayerPrefs.SetFloat("BaseHP_EnemyBase" + i, 0f);
+            PlayerPrefs.SetInt("IsBaseDamaged_EnemyBase" + i, 1);
+        }
+        Play.Do("wait 0.06");
+        EnemySpawner pack = Play.Find("SetsPack4").GetComponent<EnemySpawner>();
+        pack.setsAvailable = new[] { pack.setsAvailable[0] };
+        string output = Play.Do("wait 0.1");
+        for (int i = 0; i < 6; i++) output += Play.Do("tap TapArea", "wait 1");
+        Assert.DoesNotContain("Exception", output);
+        Assert.True(Named("GroundSet(Clone)").Length >= 2);
+    }
+
+    [Fact]
     public void EachHitTakesBombSizeFromAnEnemyAndTheLastPaysItsPrice()
     {
         Play.Level(2);
@@ -97,7 +116,7 @@ public class FlightTests
         Probe.Hit(tank, "Bomb");
         Assert.NotNull(Play.Find("TankHPBar"));
         Assert.Equal(0.25f, Play.Find("TankHP").transform.localScale.x, 3);
-        Probe.Hit(tank, "Explosion");
+        Probe.Hit(tank, "Explosion", "Bomb");
         Assert.Equal(10, CollectWindow.cashForLevel);
         Assert.Equal("$10", Play.Find("CashText(Clone)").GetComponent<TextMesh>().text);
         Assert.Null(Play.Find("Tank"));
@@ -122,7 +141,7 @@ public class FlightTests
         Assert.Equal(1.5f, PlayerPrefs.GetFloat("BaseHP_EnemyBase1"));
         Probe.Hit(enemyBase, "Bomb");
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("BaseHP_EnemyBase1"));
-        string output = Probe.Hit(enemyBase, "Helicopter");
+        string output = Probe.Hit(enemyBase, "Helicopter", "Explosion");
         Assert.Equal(0f, PlayerPrefs.GetFloat("BaseHP_EnemyBase1"));
         Assert.Equal(100, CollectWindow.cashForLevel);
         Assert.Equal(1, PlayerPrefs.GetInt("BasesDestroyed"));
@@ -146,6 +165,7 @@ public class FlightTests
         Assert.Equal(0f, missile.transform.localPosition.x);
         Probe.Hit(missile, "Bomb");
         Assert.True(missile == null);
+        Assert.NotNull(Play.Find("Explosion(Clone)"));
     }
 
     [Fact]

@@ -42,14 +42,17 @@ static class Play
 
 static class Probe
 {
-    /// <summary>A collider of the given tag enters the target's in the next frame's physics step.</summary>
-    public static string Hit(GameObject target, string tag)
+    /// <summary>A collider of each given tag enters the target's, all in the next frame's physics step.</summary>
+    public static string Hit(GameObject target, params string[] tags)
     {
-        GameObject probe = new GameObject("Probe" + tag);
-        probe.transform.position = target.transform.position;
-        probe.tag = tag;
-        probe.AddComponent<BoxCollider2D>().size = new Vector2(0.1f, 0.1f);
-        UnityEngine.Object.Destroy(probe);
+        foreach (string tag in tags)
+        {
+            GameObject probe = new GameObject("Probe" + tag);
+            probe.transform.position = target.transform.position;
+            probe.tag = tag;
+            probe.AddComponent<BoxCollider2D>().size = new Vector2(0.1f, 0.1f);
+            UnityEngine.Object.Destroy(probe);
+        }
         return Play.Do("wait 0.02");
     }
 }

@@ -99,6 +99,7 @@ public class SkinTests
         Play.Do("drag ShopArea -864");
         GameObject cubes = Play.Find("Cubes");
         Assert.Equal(-8f, cubes.transform.position.x, 1);
+        Assert.Equal(2f, cubes.transform.position.y);
         Assert.Equal(2f, Play.Find("Cube1").transform.localScale.x);
         Assert.Equal(1.5f, Play.Find("Cube0").transform.localScale.x);
         Assert.Contains("Button PickCubeButton", Play.Do("show"));
@@ -110,6 +111,6 @@ public class SkinTests
         Assert.InRange(strip.localPosition.x, 1f, 5f);
         Play.Do("wait 0.1");
         Assert.Equal(0f, strip.localPosition.x, 1);
-        Assert.Contains("(0.0, -400.0)", Play.Do("tap ShopEffect"));
+        Assert.Contains("(960.0, 140.0)", Play.Do("tap ShopEffect"));
     }
 }

@@ -225,6 +225,9 @@ namespace UnityEngine
             else if (was && !owner.activeInHierarchy) Engine.Deactivated(owner);
         }
 
+        /// <summary>A world point in this transform's space (scale and rotation are not applied).</summary>
+        public Vector3 InverseTransformPoint(Vector3 point) { return point - position; }
+
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
