@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 9 (X2), 11, 12 and 13: rewarded videos, free upgrade, offline earnings, interstitial.</summary>
+/// <summary>Rewarded videos (X2, free upgrade), offline earnings, interstitial.</summary>
 public class AdsTests
 {
     /// <summary>Launches, kills the first enemy for its cash and crashes; the collect window shows.</summary>

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>Jobs 18, 22 and 23: activation on resume, the Facebook example menus, the scroll views.</summary>
+/// <summary>Activation on resume, the Facebook example menus, the scroll views.</summary>
 public class ExampleTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 3 to 9: flight, bombing, enemies, bases, missiles, crash and collect.</summary>
+/// <summary>Flight, bombing, enemies, bases, missiles, crash and collect.</summary>
 public class FlightTests
 {
     static int Bombs() { return int.Parse(Regex.Match(Play.Do("show"), "Bombs: (\\d+)").Groups[1].Value); }

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 14, 15, 16 and 21: skins window, new skin, levels and map, the cubes shop.</summary>
+/// <summary>Skins window, new skin, levels and map, the cubes shop.</summary>
 public class SkinTests
 {
     static float Panel() { return Play.Find("SkinsPanel").transform.localPosition.x; }

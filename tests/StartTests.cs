@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs 1, 2, 10, 19 and 20: start, launch, upgrades, tutorial, windows and links.</summary>
+/// <summary>Start, launch, upgrades, tutorial, windows and links.</summary>
 public class StartTests
 {
     [Fact]

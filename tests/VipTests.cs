@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Job 17 and the perks that rest on Vip, each behind a paid purchase.</summary>
+/// <summary>The VIP subscription and the perks that rest on Vip, each behind a paid purchase.</summary>
 public class VipTests
 {
     /// <summary>Crashes, collects and so opens the level again: one more visit.</summary>
