@@ -53,18 +53,18 @@ public class EnemyBehavior : MonoBehaviour
 
         // FlyEnemy units move without physics, so their Rigidbody2D is dropped even when flying is
         // false.
-        if (gameObject.gameObject.GetComponent<FlyEnemy>() != null && gameObject.gameObject.GetComponent<Rigidbody2D>() != null)
+        if (gameObject.GetComponent<FlyEnemy>() != null && gameObject.GetComponent<Rigidbody2D>() != null)
         {
-            Destroy(gameObject.gameObject.GetComponent<Rigidbody2D>());
+            Destroy(gameObject.GetComponent<Rigidbody2D>());
         }
 
         // Flying enemies never fall to Land, so physics goes and the collider waits for Update to
         // turn it on near the helicopter.
         if (flying)
         {
-            Destroy(gameObject.gameObject.GetComponent<Rigidbody2D>());
+            Destroy(gameObject.GetComponent<Rigidbody2D>());
 
-            gameObject.gameObject.GetComponent<BoxCollider2D>().enabled = false;
+            gameObject.GetComponent<BoxCollider2D>().enabled = false;
 
             // Per-frame vertical step, between 0.01 and 0.08 local units.
             randomSpeed = Random.Range(0.01f, 0.08f);
@@ -123,9 +123,9 @@ public class EnemyBehavior : MonoBehaviour
         // also stops it reacting to further Land hits.
         if (other.gameObject.tag == "Land" && !knowYPosition)
         {
-            Destroy(gameObject.gameObject.GetComponent<Rigidbody2D>());
+            Destroy(gameObject.GetComponent<Rigidbody2D>());
 
-            gameObject.gameObject.GetComponent<BoxCollider2D>().enabled = false;
+            gameObject.GetComponent<BoxCollider2D>().enabled = false;
 
             knowYPosition = true;
         }
@@ -138,15 +138,14 @@ public class EnemyBehavior : MonoBehaviour
 
     private void Update()
     {
-        // Comparing the GameObject itself rather than the field keeps this check working once the
-        // helicopter has been destroyed.
-        if (helicopter.gameObject != null)
+        // A destroyed helicopter compares equal to null, so enemies stop moving once it is gone.
+        if (helicopter != null)
         {
             // Enemies start moving left only inside 13 units ahead of the helicopter and stop
             // moving once the game is over.
             if (gameObject.transform.position.x < helicopter.transform.position.x + 13f && !GameArrangement.gameOver)
             {
-                gameObject.gameObject.GetComponent<BoxCollider2D>().enabled = true;
+                gameObject.GetComponent<BoxCollider2D>().enabled = true;
 
                 // Moves a fixed amount each frame, so the speed depends on frame rate.
                 gameObject.transform.position -= new Vector3(0.02f, 0f, 0f);

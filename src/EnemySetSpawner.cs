@@ -45,7 +45,7 @@ public class EnemySetSpawner : MonoBehaviour
         // pack index equals the number of bases already down.
         foreach (GameObject b in bases)
         {
-            if (b.gameObject == null || PlayerPrefs.GetFloat("BaseHP_" + b.gameObject.name) <= 0)
+            if (b == null || PlayerPrefs.GetFloat("BaseHP_" + b.name) <= 0)
             {
                 setsPackID++;
             }
@@ -160,7 +160,7 @@ public class EnemySetSpawner : MonoBehaviour
 
             spawnTrigger.transform.localPosition = new Vector3(triggerPosX, 0, 0);
 
-            if (setsPackID < bases.Length && bases[setsPackID].gameObject != null)
+            if (setsPackID < bases.Length && bases[setsPackID] != null)
             {
                 // A set that lands within 5 units of the current base is dropped so it does not
                 // overlap the base.

@@ -133,7 +133,7 @@ public class GameArrangement : MonoBehaviour
     void ThrowBomb()
     {
         // The 0.05 second cooldown stops double taps from dropping several bombs at once.
-        if (!bombTimerOn && helicopter.gameObject != null)
+        if (!bombTimerOn && helicopter != null)
         {
             bombTimerOn = true;
 
@@ -145,7 +145,7 @@ public class GameArrangement : MonoBehaviour
 
             BombInst.GetComponent<BoxCollider2D>().size = new Vector2(0.4f + PlayerPrefs.GetFloat("BombSize") / 100, 0.8f + PlayerPrefs.GetFloat("BombSize") / 100);
 
-            BombInst.GetComponent<BombBehavior>().world = world.gameObject;
+            BombInst.GetComponent<BombBehavior>().world = world;
 
             BombInst.AddComponent<Rigidbody2D>();
 
@@ -163,7 +163,7 @@ public class GameArrangement : MonoBehaviour
 
     void ThrowBombVip()
     {
-        if (!bombTimerOn && helicopter.gameObject != null)
+        if (!bombTimerOn && helicopter != null)
         {
             bombTimerOn = true;
 
@@ -174,7 +174,7 @@ public class GameArrangement : MonoBehaviour
 
             BombInst.GetComponent<BoxCollider2D>().size = new Vector2(0.4f + PlayerPrefs.GetFloat("BombSize") / 100, 0.8f + PlayerPrefs.GetFloat("BombSize") / 100);
 
-            BombInst.GetComponent<BombBehavior>().world = world.gameObject;
+            BombInst.GetComponent<BombBehavior>().world = world;
 
             BombInst.AddComponent<Rigidbody2D>();
 
@@ -190,7 +190,7 @@ public class GameArrangement : MonoBehaviour
 
             BombInst.GetComponent<BoxCollider2D>().size = new Vector2(0.4f + PlayerPrefs.GetFloat("BombSize") / 100, 0.8f + PlayerPrefs.GetFloat("BombSize") / 100);
 
-            BombInst.GetComponent<BombBehavior>().world = world.gameObject;
+            BombInst.GetComponent<BombBehavior>().world = world;
 
             BombInst.AddComponent<Rigidbody2D>();
 

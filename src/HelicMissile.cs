@@ -24,7 +24,7 @@ public class HelicMissile : MonoBehaviour
 
     void Start()
     {
-        helicopter = parent.GetComponent<EnemyBehavior>().helicopter.gameObject;
+        helicopter = parent.GetComponent<EnemyBehavior>().helicopter;
 
         missileInst = Instantiate(missile, gameObject.transform);
 
@@ -38,7 +38,7 @@ public class HelicMissile : MonoBehaviour
 
     void Update()
     {
-        if (helicopter.gameObject != null)
+        if (helicopter != null)
         {
             // This roll happens only once; missilesStarted stops later rerolls, and ThrowMissile
             // rolls on from then.

@@ -165,7 +165,7 @@ public class Helicopter : MonoBehaviour
     {
         // One-second pause before the collect window opens and the craft object is removed.
         yield return new WaitForSeconds(1f);
-        collectWindow.gameObject.SetActive(true);
+        collectWindow.SetActive(true);
         Destroy(gameObject);
     }
 

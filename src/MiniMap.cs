@@ -25,7 +25,7 @@ public class MiniMap : MonoBehaviour
         {
             if(PlayerPrefs.GetFloat("BaseHP_" + bases[i].name) == 0 && PlayerPrefs.GetInt("IsBaseDamaged_" + bases[i].name) == 1)
             {
-                Destroy(miniBases[i].gameObject);
+                Destroy(miniBases[i]);
             }
         }
     }

@@ -24,13 +24,13 @@ public class MissileManager : MonoBehaviour
         // exist, the base values win.
         if(parent.GetComponent<EnemyBehavior>())
         {
-            helicopter = parent.GetComponent<EnemyBehavior>().helicopter.gameObject;
+            helicopter = parent.GetComponent<EnemyBehavior>().helicopter;
             helicDistance = 25f;
         }
 
         if(parent.GetComponent<EnemyBase>())
         {
-            helicopter = parent.GetComponent<EnemyBase>().helicopter.gameObject;
+            helicopter = parent.GetComponent<EnemyBase>().helicopter;
             helicDistance = 12.5f;
         }
         
@@ -49,7 +49,7 @@ public class MissileManager : MonoBehaviour
 
     private void Update()
     {
-        if(helicopter.gameObject != null && parent.gameObject != null)
+        if(helicopter != null && parent != null)
         {
             // Distance is measured along x only, with the parent ahead of the craft. Once
             // missilesStarted is set, no further roll happens until it is cleared.

@@ -378,7 +378,7 @@ public class UpgradeOfflineRewards : MonoBehaviour
 
      public void OpenVipFromSkins(GameObject window)
      {
-         window.gameObject.SetActive(true);
+         window.SetActive(true);
          skinsWindow.SetActive(false);
      }
  }

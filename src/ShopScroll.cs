@@ -20,7 +20,7 @@ public class ShopScroll : MonoBehaviour
         {
             if(child.gameObject.name == PlayerPrefs.GetString("CurrentSkinName"))
             {
-                cubes.gameObject.transform.position = new Vector3(-child.gameObject.transform.localPosition.x, cubes.transform.position.y, cubes.transform.position.z);
+                cubes.transform.position = new Vector3(-child.gameObject.transform.localPosition.x, cubes.transform.position.y, cubes.transform.position.z);
             }
         }
     }

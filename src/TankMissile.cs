@@ -15,7 +15,7 @@ public class TankMissile : MonoBehaviour
     private void Start()
     {
         // Parent must have EnemyBehavior.
-        helicopter = parent.GetComponent<EnemyBehavior>().helicopter.gameObject;
+        helicopter = parent.GetComponent<EnemyBehavior>().helicopter;
         missileInst = Instantiate(missile, gameObject.transform);
         missileInst.GetComponent<MissileBehavior>().enabled = false;
         missileInst.transform.localPosition = new Vector3(0, 50, 0);
@@ -23,7 +23,7 @@ public class TankMissile : MonoBehaviour
 
     private void Update()
     {
-        if(helicopter.gameObject != null)
+        if(helicopter != null)
         {
             // Fixed 30-unit x range and no wait for the first tap. A roll in [0,10) of 7 or more
             // fires, a 30% chance.
