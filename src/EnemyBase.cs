@@ -43,7 +43,7 @@ public class EnemyBase : MonoBehaviour
                 Destroy(this.gameObject);
             }
         }
-        baseHPImage.transform.localScale = new Vector3((float)curBaseHP / baseHP, 1f, 1f);
+        baseHPImage.transform.localScale = new Vector3(curBaseHP / baseHP, 1f, 1f);
     }
 
     private void OnTriggerEnter2D(Collider2D other)
@@ -74,7 +74,7 @@ public class EnemyBase : MonoBehaviour
             }
             else
             {
-                baseHPImage.transform.localScale = new Vector3((float)curBaseHP / baseHP, 1f, 1f);
+                baseHPImage.transform.localScale = new Vector3(curBaseHP / baseHP, 1f, 1f);
             }
         }
     }
@@ -135,6 +135,6 @@ public class EnemyBase : MonoBehaviour
         tutParams["baseName"] = baseName;
         tutParams["levelNumber"] = levelNumber;
         tutParams["flightNumber"] = flightNumber;
-        FB.LogAppEvent("BaseDestroyed", default(float?), tutParams);
+        FB.LogAppEvent("BaseDestroyed", null, tutParams);
     }
 }

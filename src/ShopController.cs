@@ -45,8 +45,8 @@ public class UpgradeBombCount : MonoBehaviour
                     PlayerPrefs.SetInt("BombCount_Price", 10 *
                                                           Mathf.CeilToInt((startPrice *
                                                                            Mathf.Pow(1.5f,
-                                                                               (float) (PlayerPrefs.GetInt(
-                                                                                            "BombCount_Level") + 1))) /
+                                                                               PlayerPrefs.GetInt(
+                                                                                            "BombCount_Level") + 1)) /
                                                                           10));
                     price.GetComponent<Text>().text = "$" + PlayerPrefs.GetInt("BombCount_Price").ToString();
 
@@ -105,7 +105,7 @@ public class UpgradeBombSize : MonoBehaviour
                     adsPrice.SetActive(false);
                     PlayerPrefs.SetInt("BombSize_Price", 10 *
                         Mathf.CeilToInt(
-                            (startPrice * Mathf.Pow(1.5f, (float) (PlayerPrefs.GetInt("BombSize_Level") + 1))) / 10));
+                            (startPrice * Mathf.Pow(1.5f, PlayerPrefs.GetInt("BombSize_Level") + 1)) / 10));
                     price.GetComponent<Text>().text = "$" + PlayerPrefs.GetInt("BombSize_Price").ToString();
 
                     if (PlayerPrefs.GetInt("Money") < PlayerPrefs.GetInt("BombSize_Price"))
@@ -163,8 +163,8 @@ public class UpgradeBoomRewards : MonoBehaviour
                     adsPrice.SetActive(false);
                     PlayerPrefs.SetInt("BoomRewards_Price", 10 *
                                                             Mathf.CeilToInt((startPrice * Mathf.Pow(1.5f,
-                                                                                 (float) (PlayerPrefs.GetInt(
-                                                                                     "BoomRewards_Level") + 1))) /
+                                                                                 PlayerPrefs.GetInt(
+                                                                                     "BoomRewards_Level") + 1)) /
                                                                             10));
                     price.GetComponent<Text>().text = "$" + PlayerPrefs.GetInt("BoomRewards_Price").ToString();
 
@@ -222,7 +222,7 @@ public class UpgradeOfflineRewards : MonoBehaviour
                     adsPrice.SetActive(false);
                     PlayerPrefs.SetInt("OfflineRewards_Price", 10 *
                         Mathf.CeilToInt((startPrice * Mathf.Pow(1.5f,
-                            (float) (PlayerPrefs.GetInt("OfflineRewards_Level") + 1))) / 10));
+                            PlayerPrefs.GetInt("OfflineRewards_Level") + 1)) / 10));
                     price.GetComponent<Text>().text = "$" + PlayerPrefs.GetInt("OfflineRewards_Price").ToString();
 
                     if (PlayerPrefs.GetInt("Money") < PlayerPrefs.GetInt("OfflineRewards_Price"))
