@@ -276,8 +276,7 @@ public class UpgradeOfflineRewards : MonoBehaviour
      void OnEnable()
      {
          bottomButtonsLength = bottomButtons.Length;
-         int buttonsLength = buttons.Length;
-         distance = new float[buttonsLength];
+         distance = new float[buttons.Length];
          // Needs at least two buttons laid out at equal x spacing. The spacing is truncated to an
          // int.
          buttonDistance = (int)Mathf.Abs(buttons[1].GetComponent<RectTransform>().anchoredPosition.x - buttons[0].GetComponent<RectTransform>().anchoredPosition.x);
@@ -345,9 +344,8 @@ public class UpgradeOfflineRewards : MonoBehaviour
      void LerpToButton(int position)
      {
          float newX = Mathf.Lerp(panel.anchoredPosition.x, position, Time.deltaTime * 10f);
-         Vector2 newPos = new Vector2(newX, panel.anchoredPosition.y);
 
-         panel.anchoredPosition = newPos;
+         panel.anchoredPosition = new Vector2(newX, panel.anchoredPosition.y);
      }
 
      public void StartDrag()
