@@ -196,11 +196,11 @@ public class Buttons : MonoBehaviour
 
     public void LogUpgradesEvent(string upgradeName, int levelNumber, string baseName, double valToSum)
     {
-        var tutParams = new Dictionary<string, object>();
-        tutParams["UpgradeName"] = upgradeName;
-        tutParams["LevelNumber"] = levelNumber;
-        tutParams["BaseName"] = baseName;
-        FB.LogAppEvent("Upgrades", (float)valToSum, tutParams);
+        var parameters = new Dictionary<string, object>();
+        parameters["UpgradeName"] = upgradeName;
+        parameters["LevelNumber"] = levelNumber;
+        parameters["BaseName"] = baseName;
+        FB.LogAppEvent("Upgrades", (float)valToSum, parameters);
     }
 
     void Update()

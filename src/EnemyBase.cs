@@ -124,17 +124,17 @@ public class EnemyBase : MonoBehaviour
 
     public void LogBasesDestroyedEvent(string baseName, double valToSum)
     {
-        var tutParams = new Dictionary<string, object>();
-        tutParams["BaseName"] = baseName;
-        FB.LogAppEvent("BasesDestroyed", (float)valToSum, tutParams);
+        var parameters = new Dictionary<string, object>();
+        parameters["BaseName"] = baseName;
+        FB.LogAppEvent("BasesDestroyed", (float)valToSum, parameters);
     }
 
     public void LogBaseDestroyedEvent(string baseName, int levelNumber, int flightNumber)
     {
-        var tutParams = new Dictionary<string, object>();
-        tutParams["baseName"] = baseName;
-        tutParams["levelNumber"] = levelNumber;
-        tutParams["flightNumber"] = flightNumber;
-        FB.LogAppEvent("BaseDestroyed", null, tutParams);
+        var parameters = new Dictionary<string, object>();
+        parameters["baseName"] = baseName;
+        parameters["levelNumber"] = levelNumber;
+        parameters["flightNumber"] = flightNumber;
+        FB.LogAppEvent("BaseDestroyed", null, parameters);
     }
 }

@@ -10,9 +10,9 @@ public class FlyComingSoon : MonoBehaviour
     {
         gameObject.transform.position = gameObject.transform.position + new Vector3(0, 1.5f, 0);
 
-        Text _component = gameObject.GetComponent<Text>();
+        Text text = gameObject.GetComponent<Text>();
 
-        _component.color = _component.color - new Color(0, 0, 0, 0.02f);
+        text.color = text.color - new Color(0, 0, 0, 0.02f);
 
         // Removed once alpha drops below 0.2, about 40 frames from full opacity.
         if (gameObject.GetComponent<Text>().color.a < 0.2f)
