@@ -18,7 +18,7 @@ public class BombBehavior : MonoBehaviour
             )
         {
             explosionInst = Instantiate(explosionPref, this.gameObject.transform.position, Quaternion.identity, world.transform);
-            explosionInst.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+            explosionInst.transform.localScale = Vector3.one;
             Destroy(this.gameObject);
         }
     }

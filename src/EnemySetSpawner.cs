@@ -84,7 +84,7 @@ public class EnemySetSpawner : MonoBehaviour
 
         setInst.transform.localPosition = new Vector3(setInst.transform.localPosition.x, setInst.transform.localPosition.y, 0);
 
-        setInst.transform.eulerAngles = new Vector3(0, 0, 0);
+        setInst.transform.eulerAngles = Vector3.zero;
 
         foreach (Transform child in setInst.transform)
         {
@@ -137,7 +137,7 @@ public class EnemySetSpawner : MonoBehaviour
 
             setInst.transform.localPosition = new Vector3(setInst.transform.localPosition.x, setInst.transform.localPosition.y, 0);
 
-            setInst.transform.eulerAngles = new Vector3(0, 0, 0);
+            setInst.transform.eulerAngles = Vector3.zero;
 
             foreach (Transform child in setInst.transform)
             {

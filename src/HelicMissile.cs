@@ -51,7 +51,7 @@ public class HelicMissile : MonoBehaviour
                 {
                     if (!missileInst.GetComponent<MissileBehavior>().enabled)
                     {
-                        missileInst.transform.localPosition = new Vector3(0, 0, 0);
+                        missileInst.transform.localPosition = Vector3.zero;
 
                         missileInst.GetComponent<MissileBehavior>().enabled = true;
                     }
@@ -77,7 +77,7 @@ public class HelicMissile : MonoBehaviour
             {
                 if (!missileInst.GetComponent<MissileBehavior>().enabled)
                 {
-                    missileInst.transform.localPosition = new Vector3(0, 0, 0);
+                    missileInst.transform.localPosition = Vector3.zero;
 
                     missileInst.GetComponent<MissileBehavior>().enabled = true;
                 }

@@ -18,7 +18,7 @@ public class LevelPicker : MonoBehaviour
         }
         else
         {
-          ts = System.DateTime.Now - System.DateTime.Now;
+          ts = TimeSpan.Zero;
         }
         
         Resources.UnloadUnusedAssets();

@@ -61,7 +61,7 @@ public class MissileManager : MonoBehaviour
                 // missileLevel/10, e.g. level 3 fires on 7 or more, 30%.
                 if(randomMissile >= 10 - missileLevel && missileInst.GetComponent<MissileBehavior>().enabled == false)
                 {
-                    missileInst.transform.localPosition = new Vector3(0, 0, 0);
+                    missileInst.transform.localPosition = Vector3.zero;
                     missileInst.GetComponent<MissileBehavior>().enabled = true;
                 }
 

@@ -32,7 +32,7 @@ public class TankMissile : MonoBehaviour
                 randomMissile = Random.Range(0f, 10f);
                 if(randomMissile >= 7 && missileInst.GetComponent<MissileBehavior>().enabled == false)
                 {
-                    missileInst.transform.localPosition = new Vector3(0, 0, 0);
+                    missileInst.transform.localPosition = Vector3.zero;
                     missileInst.GetComponent<MissileBehavior>().enabled = true;
                 }
 
@@ -53,7 +53,7 @@ public class TankMissile : MonoBehaviour
             randomMissile = Random.Range(0f, 10f);
             if(randomMissile >= 8 && missileInst.GetComponent<MissileBehavior>().enabled == false)
             {
-                missileInst.transform.localPosition = new Vector3(0, 0, 0);
+                missileInst.transform.localPosition = Vector3.zero;
                 missileInst.GetComponent<MissileBehavior>().enabled = true;
             }
 
